@@ -104,15 +104,15 @@ namespace Zeroconf
         }
 
         /// <summary>Interprets the value as a string using UTF-8.</summary>
-        /// <returns>The string value.</returns>
+        /// <returns>The string value, or null if there is no value.</returns>
         public string GetString()
             => this.GetString(DefaultValueEncoding);
 
         /// <summary>Interprets the value as a string using the specified encoding.</summary>
         /// <param name="encoding">The encoding to use.</param>
-        /// <returns>The string value.</returns>
+        /// <returns>The string value, or null if there is no value.</returns>
         public string GetString(Encoding encoding)
-            => encoding.GetString(this.value);
+            => (this.value == null) ? null : encoding.GetString(this.value);
 
         /// <summary>Writes a string representation of the property which resembles its DNS-SD format.</summary>
         /// <returns>A string representation of the property.</returns>

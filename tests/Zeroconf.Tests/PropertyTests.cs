@@ -45,10 +45,11 @@ namespace Zeroconf.Tests
             Assert.Equal("val", property.GetString());
         }
 
-        /// <summary>The value reads as UTF-8 by default, or in the encoding given.</summary>
+        /// <summary>The value reads as UTF-8 by default, or in the encoding given; no value reads as null.</summary>
         [Fact]
         public void GetStringDecodesTheValue()
         {
+            Assert.Null(Property.Parse(Encoding.ASCII.GetBytes("paper")).GetString());
             Assert.Equal("Café", new Property("k", Encoding.UTF8.GetBytes("Café")).GetString());
             Assert.Equal("Café", new Property("k", new byte[] { 0x43, 0x61, 0x66, 0xE9 }).GetString(Encoding.Latin1));
         }
