@@ -72,7 +72,7 @@ namespace Zeroconf
                 throw new FormatException("no key");
             }
 
-            int equals = Array.FindIndex(property, b => b == (int)'=');
+            int equals = Array.FindIndex(property, b => b == '=');
             // An item that starts with '=' has an empty key, which is rejected like an empty item.
             if (equals == 0)
             {
